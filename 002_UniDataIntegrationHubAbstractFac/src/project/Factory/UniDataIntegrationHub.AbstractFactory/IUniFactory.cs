@@ -1,0 +1,7 @@
+namespace UniDataIntegrationHub.AbstractFactory
+{
+    public abstract class IUniFactory<T>
+    {
+        public abstract T GetsObject(string key);
+    }
+}

@@ -1,0 +1,10 @@
+namespace UniDataIntegrationHub.Shared.DataAcquisitionPool
+{
+    public class DataPoint
+    {
+        public DataPoint()
+        {
+
+        }
+    }
+}

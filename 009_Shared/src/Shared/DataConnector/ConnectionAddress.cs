@@ -1,0 +1,9 @@
+namespace UniDataIntegrationHub.Shared.DataConnector
+{
+    public class ConnectionAddress
+    {
+        
+        public string Hostname { get; set; }
+        public int Port { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using UniDataIntegrationHub.Shared.Base;
+
+namespace UniDataIntegrationHub.Shared.DataConnector
+{
+    public class ProtocolInfo : EntityBase
+    {
+        public ProtocolInfo()
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace UniDataIntegrationHub.Shared.DataIO
+{
+    public class ModbusDataIOUsrCfg
+    {
+        public string ProtocolName { get; set; }
+    }
+}
