@@ -166,17 +166,17 @@ namespace UniDataIntegrationHub.DataAcquisitionPool
                     RawValue = dataIO?.Read(dataEntry.Read);
                 else if (dataEntry.DataUpdateMode == DataUpdateMode.Write && dataEntry.Write != null)
                     dataIO?.Write(dataEntry.Write);
-                else if (dataEntry.DataUpdateMode == DataUpdateMode.ReadAndWrite && dataEntry.Read != null && dataEntry.Write != null)
+                else if (dataEntry.DataUpdateMode == DataUpdateMode.WriteThenRead && dataEntry.Read != null && dataEntry.Write != null)
                 {
                     dataIO?.Write(dataEntry.Write);
                     RawValue = dataIO?.Read(dataEntry.Read);
                 }
-                else if (dataEntry.DataUpdateMode == DataUpdateMode.WriteAndRead && dataEntry.Read != null && dataEntry.Write != null)
+                else if (dataEntry.DataUpdateMode == DataUpdateMode.ReadThenWrite && dataEntry.Read != null && dataEntry.Write != null)
                 {
                     RawValue = dataIO?.Read(dataEntry.Read);
                     dataIO?.Write(dataEntry.Write);
                 }
-                else if (dataEntry.DataUpdateMode == DataUpdateMode.NoRead)
+                else if (dataEntry.DataUpdateMode == DataUpdateMode.None)
                 {
                     Log.Warn(dataEntry.Name + " 未定义更新模式");
                 }

@@ -42,7 +42,7 @@ public class ModuleDataPoint : IAggregatedDataPoint
 
                         }
                         break;
-                    case SendStrategy.ByName:
+                    case SendStrategy.Broadcast:
                         {
                             foreach (var item in mtdValue.Params)
                             {
@@ -57,7 +57,7 @@ public class ModuleDataPoint : IAggregatedDataPoint
                             }
                         }
                         break;
-                    case SendStrategy.ByValue:
+                    case SendStrategy.ExactMatch:
                         {
                             foreach (var item in mtdValue.Params)
                             {
@@ -77,7 +77,7 @@ public class ModuleDataPoint : IAggregatedDataPoint
                             }
                         }
                         break;
-                    case SendStrategy.Static:
+                    case SendStrategy.UseDefault:
                         {
                             foreach (var dataPoint in dataPoints)
                             {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 using NModbus;
-using NModbus.Serial;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,0 +1,6 @@
+namespace UniDataIntegrationHub.Shared.Base
+{
+    public class ID
+    {
+    }
+}
