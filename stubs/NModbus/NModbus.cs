@@ -47,9 +47,11 @@ internal class ModbusTcpTransport : IModbusTransport
         this.client = client;
     }
 
-    public int ReadTimeout { get; set; } = Timeout.Infinite;
+    /// <summary>Milliseconds; 0, as the socket takes it, waits without end.</summary>
+    public int ReadTimeout { get; set; }
 
-    public int WriteTimeout { get; set; } = Timeout.Infinite;
+    /// <summary>Milliseconds; 0, as the socket takes it, waits without end.</summary>
+    public int WriteTimeout { get; set; }
 
     /// <summary>
     /// Sends one PDU behind an MBAP header and gives back the reply's PDU; one request at a time.
