@@ -1,5 +1,6 @@
 // Stand-in for a Modbus TCP device, since none is here: coils and holding registers in memory, all 0 at start,
 // answering function codes 1, 3, 5 and 6 on 127.0.0.1, with an exception reply for an address out of range.
+// Each connection is served on a thread of its own, so that it answers whatever the thread pool of its host is doing.
 using System.Net;
 using System.Net.Sockets;
 
@@ -13,7 +14,7 @@ public class ModbusDevice : IDisposable
     {
         listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
-        _ = Accept();
+        new Thread(Accept) { IsBackground = true }.Start();
     }
 
     public bool[] Coils { get; } = new bool[1000];
@@ -22,19 +23,18 @@ public class ModbusDevice : IDisposable
 
     public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
 
-    private async Task Accept()
+    private void Accept()
     {
         while (true)
         {
             TcpClient client;
-            try { client = await listener.AcceptTcpClientAsync(); }
-            catch (ObjectDisposedException) { return; }
-            catch (SocketException) { return; }
-            _ = Serve(client);
+            try { client = listener.AcceptTcpClient(); }
+            catch (Exception e) when (e is SocketException or InvalidOperationException) { return; }
+            new Thread(() => Serve(client)) { IsBackground = true }.Start();
         }
     }
 
-    private async Task Serve(TcpClient client)
+    private void Serve(TcpClient client)
     {
         using (client)
         {
@@ -44,13 +44,12 @@ public class ModbusDevice : IDisposable
             {
                 while (true)
                 {
-                    await stream.ReadExactlyAsync(header);
+                    stream.ReadExactly(header);
                     var pdu = new byte[(header[4] << 8 | header[5]) - 1];
-                    await stream.ReadExactlyAsync(pdu);
+                    stream.ReadExactly(pdu);
                     var reply = Answer(pdu);
                     var length = reply.Length + 1;
-                    byte[] frame = [header[0], header[1], 0, 0, (byte)(length >> 8), (byte)length, header[6], .. reply];
-                    await stream.WriteAsync(frame);
+                    stream.Write([header[0], header[1], 0, 0, (byte)(length >> 8), (byte)length, header[6], .. reply]);
                 }
             }
             catch (IOException) { }

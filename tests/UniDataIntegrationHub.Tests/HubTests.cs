@@ -54,18 +54,20 @@ public class HubTests : IDisposable
     }
 
     [Fact]
-    public async Task Shipped_config_polls_and_writes_the_device_past_an_unknown_factory_item()
+    public async Task Shipped_config_polls_and_writes_the_device_past_unknown_and_inactive_factory_items()
     {
         var bytes = BitConverter.GetBytes(1.5f);
         device.Registers[10] = BitConverter.ToUInt16(bytes, 0);
         device.Registers[11] = BitConverter.ToUInt16(bytes, 2);
         device.Coils[0] = true;
         cfg.FactoryCfg.FactoryInfos[0].FactoryItems.Insert(0, new FactoryItem { FactoryItemName = "Nothing" });
+        cfg.FactoryCfg.FactoryInfos[0].FactoryItems.Add(new FactoryItem { FactoryItemName = "Tcp", IsActive = false });
         cfg.FactoryCfg.FactoryInfos.Insert(0, new FactoryInfo { FactoryName = "Nothing", FactoryItems = [new FactoryItem { FactoryItemName = "Tcp" }] });
 
         var hub = await Hub.Build(cfg);
         var points = hub.DataPool.DataPoints.ToDictionary(x => x.Name);
 
+        Assert.Single(hub.Connections);
         WaitUntil(() => Equals(points["temperature"].Value, 123.4) && points["running"].Value != null && points["flow"].Value != null);
         Assert.Equal(true, points["running"].Value);
         Assert.Equal(1.5f, points["flow"].Value);
