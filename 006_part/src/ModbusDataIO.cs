@@ -90,7 +90,7 @@ namespace UniDataIntegrationHub.DataIO
 
 		private object Invoke(object info)
 		{
-			if (protocol?.Connector?.Connected == true)
+			if (protocol is null || protocol.Connector?.Connected == true)
 			{
 				var methodParameters = (MethodParameters)info;
 

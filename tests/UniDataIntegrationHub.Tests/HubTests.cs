@@ -1,5 +1,6 @@
 using Newtonsoft.Json.Linq;
 using NModbus;
+using UniDataIntegrationHub.DataIO;
 using UniDataIntegrationHub.Host;
 using UniDataIntegrationHub.Shared.DataAggregator;
 using UniDataIntegrationHub.Shared.DataIO;
@@ -132,6 +133,17 @@ public class HubTests : IDisposable
         Assert.True(module.IsValid(new MtdValue { Name = "pump", Time = 1 }));
         Assert.False(module.IsValid(new MtdValue { Name = "fan", Time = 1 }));
         Assert.False(module.IsValid(new MtdValue { Name = "pump", Time = 0 }));
+    }
+
+    [Fact]
+    public async Task A_data_IO_reads_through_a_pipeline_handed_to_it_alone()
+    {
+        device.Registers[5] = 7;
+        var dataIO = new ModbusDataIO();
+
+        dataIO.LoadingPipeline((await Hub.Build(cfg)).Protocols.Single().Pipeline);
+
+        Assert.Equal(new ushort[] { 7 }, dataIO.Read(new MethodParameters { MethodName = "ReadHoldingRegisters", Parameters = [1, 5, 1] }));
     }
 
     [Fact]

@@ -21,5 +21,8 @@ public class ModbusConvertTests
         Assert.True(convert.TryFromValue(out var register, 12.3, entry));
         Assert.Equal((ushort)123, register);
         Assert.False(convert.TryFromValue(out _, "no number", entry));
+        Assert.False(convert.TryFromValue(out _, -5, entry));
+        Assert.False(convert.TryFromValue(out _, 7000.0, entry));
+        Assert.False(convert.TryFromValue(out _, -5));
     }
 }

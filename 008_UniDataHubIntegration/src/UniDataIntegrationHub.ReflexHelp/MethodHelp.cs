@@ -118,7 +118,7 @@ namespace UniDataIntegrationHub.ReflexHelp
 
         private bool ParameterInfoComparer(MethodInfo methodInfo, object[] parameters)
         {
-            return methodInfo.GetParameters().Select(y => y.ParameterType).SequenceEqual(parameters.Select(y => y.GetType()));
+            return methodInfo.GetParameters().Select(y => y.ParameterType).SequenceEqual(parameters.Select(y => y?.GetType()));
         }
 
         public object Invoke(object[] objects, object[] parameters, string name)
@@ -152,6 +152,10 @@ namespace UniDataIntegrationHub.ReflexHelp
                         {
                             return parameters.Any(z =>
                             {
+                                if (z is null)
+                                {
+                                    return !y.ParameterType.IsValueType;
+                                }
                                 if (y.ParameterType == z.GetType())
                                 {
                                     return true;
@@ -164,9 +168,9 @@ namespace UniDataIntegrationHub.ReflexHelp
                                     }
                                     else
                                     {
-                                        if (z.GetType().IsInterface)
+                                        if (z.GetType().IsSubclassOf(y.ParameterType))
                                         {
-                                            return z.GetType().IsAssignableFrom(y.ParameterType);
+                                            return true;
                                         }
                                     }
                                 }

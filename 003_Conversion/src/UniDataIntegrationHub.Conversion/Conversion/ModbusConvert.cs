@@ -76,7 +76,15 @@ namespace UniDataIntegrationHub.Conversion
                 if (obj is  double ValueDouble)
                 {
                     ValueDouble = ValueDouble*dataEntry.ScaleFactor;
-                    obj = Convert.ToUInt16(ValueDouble);
+                    try
+                    {
+                        obj = Convert.ToUInt16(ValueDouble);
+                    }
+                    catch (OverflowException)
+                    {
+                        obj = null;
+                        return false;
+                    }
                 }
                 return true;
 
@@ -137,8 +145,12 @@ namespace UniDataIntegrationHub.Conversion
             }
             if (value is double)
             {
-                obj = Convert.ToUInt16(value);
-                return true;
+                try
+                {
+                    obj = Convert.ToUInt16(value);
+                    return true;
+                }
+                catch (OverflowException) {}
             }
             if (value is ushort)
             {
@@ -147,8 +159,12 @@ namespace UniDataIntegrationHub.Conversion
             }
             if (value is Int32)
             {
-                obj = Convert.ToUInt16(value);
-                return true;
+                try
+                {
+                    obj = Convert.ToUInt16(value);
+                    return true;
+                }
+                catch (OverflowException) {}
             }
             if (value is string)
             {

@@ -34,7 +34,7 @@ namespace UniDataIntegrationHub.ReflexHelp
         {
             isConversionSuccessful = false;
             var result = Convert<T>(obj);
-            if (result != null)
+            if (obj is T || obj is JObject)
             {
                 isConversionSuccessful = true;
             }
