@@ -7,7 +7,7 @@ namespace UniDataIntegrationHub.AbstractFactory
     public class ConnectionFactory : IUniFactory<IConnection>
     {
         private static readonly AssemblyHelp assemblyHelp = AssemblyHelp.Instance;
-        public override IConnection GetsObject(string key)
+        public override IConnection GetObject(string key)
         {
             Type type = assemblyHelp.GetType(assemblyHelp.GetAssembly("UniDataIntegrationHub.DataConnector"), (t) => (t.Name.Equals(key) || t.Name.Equals(key + "Connection")) && typeof(IConnection).IsAssignableFrom(t));
             if (type != null)

@@ -2,6 +2,6 @@ namespace UniDataIntegrationHub.AbstractFactory
 {
     public abstract class IUniFactory<T>
     {
-        public abstract T GetsObject(string key);
+        public abstract T GetObject(string key);
     }
 }

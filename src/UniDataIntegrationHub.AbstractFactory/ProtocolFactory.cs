@@ -7,7 +7,7 @@ namespace UniDataIntegrationHub.AbstractFactory
     public class ProtocolFactory : IUniFactory<IProtocol>
     {
         private static readonly AssemblyHelp assemblyHelp = AssemblyHelp.Instance;
-        public override IProtocol GetsObject(string key)
+        public override IProtocol GetObject(string key)
         {
             Type type = assemblyHelp.GetType(assemblyHelp.GetAssembly("UniDataIntegrationHub.Protocol"), (t) => (t.Name.Equals(key) || t.Name.Equals(key + "Protocol")) && typeof(IProtocol).IsAssignableFrom(t));
             if (type != null)

@@ -33,7 +33,7 @@ namespace UniDataIntegrationHub.DataAcquisitionPool
                 return cachedDataIO;
             }
         }
-        ModbusConvert ModbusConvert;
+        ModbusConvert modbusConvert;
         IEnumerable<IDataIO> dataIOs;
         internal bool IsAsync => dataEntry.IsAsync;
 
@@ -44,7 +44,7 @@ namespace UniDataIntegrationHub.DataAcquisitionPool
             this.dataEntry = dataEntry;
             dataEntry.LastUpdateTime = DateTime.MinValue;
             this.dataIOs = dataIOs;
-            ModbusConvert = new ModbusConvert();
+            modbusConvert = new ModbusConvert();
         }
 
         private IDataIO GetDataIO()
@@ -95,7 +95,7 @@ namespace UniDataIntegrationHub.DataAcquisitionPool
         {
             if (RawValue != null)
             {
-                if (ModbusConvert.TryToValue(RawValue, out var value, dataEntry))
+                if (modbusConvert.TryToValue(RawValue, out var value, dataEntry))
                 {
                     return value;
                 }
@@ -109,7 +109,7 @@ namespace UniDataIntegrationHub.DataAcquisitionPool
             {
                 if (value != null)
                 {
-                    if (ModbusConvert.TryFromValue(out var data, value, dataEntry))
+                    if (modbusConvert.TryFromValue(out var data, value, dataEntry))
                     {
                         var parameters = new MethodParameters { MethodName = dataEntry.Write?.MethodName, Parameters = new object[] { ((object[])dataEntry.Write.Parameters)[0], ((object[])dataEntry.Write.Parameters)[1], data } };
                         Log.Info($"{dataEntry.Name} 写入 {value}|{dataEntry.ScaleFactor}|{data}");

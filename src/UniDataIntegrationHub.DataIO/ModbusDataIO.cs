@@ -127,11 +127,11 @@ namespace UniDataIntegrationHub.DataIO
 
         public void Init(object cfg)
         {
-			var dataioinf = cfg as DataIOInfo;
+			var info = cfg as DataIOInfo;
 
-            if (dataioinf is not null)
+            if (info is not null)
             {
-				dataIOInfo = dataioinf;
+				dataIOInfo = info;
 				usrcfg = jObjectConverterHelp.Convert<ModbusDataIOUsrCfg>(dataIOInfo.Cfg?.UsrCfg);
 				syscfg = dataIOInfo.Cfg?.SysCfg;
 			}

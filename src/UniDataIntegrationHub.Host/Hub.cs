@@ -71,7 +71,7 @@ public class Hub
     {
         var factory = FactoryProducer.GetFactory<T>(info.FactoryName);
         if (factory == null) return false;
-        var obj = factory.GetsObject(item.FactoryItemName);
+        var obj = factory.GetObject(item.FactoryItemName);
         if (obj == null)
         {
             Log.Warn($"{info.FactoryName} 未知 {item.FactoryItemName}");

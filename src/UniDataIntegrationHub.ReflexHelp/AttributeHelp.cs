@@ -79,11 +79,11 @@ namespace UniDataIntegrationHub.ReflexHelp
             }
         }
 
-        public object GetAttribute(object ojb, string name)
+        public object GetAttribute(object obj, string name)
         {
-            var allProperty = ojb?.GetType().GetProperties();
+            var allProperty = obj?.GetType().GetProperties();
             var property = allProperty.FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
-            return property.GetValue(ojb);
+            return property.GetValue(obj);
         }
 
         public IEnumerable<PropertyInfo> GetProperties(object obj)
