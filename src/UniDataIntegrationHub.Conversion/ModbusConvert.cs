@@ -104,7 +104,7 @@ namespace UniDataIntegrationHub.Conversion
                 obj = value;
                 return true;
             }
-            if (value is ushort ushortValue)
+            if (value is ushort)
             {
                 obj = Convert.ToDouble(value);
                 return true;

@@ -111,7 +111,7 @@ namespace UniDataIntegrationHub.DataAcquisitionPool
                 {
                     if (modbusConvert.TryFromValue(out var data, value, dataEntry))
                     {
-                        var parameters = new MethodParameters { MethodName = dataEntry.Write?.MethodName, Parameters = new object[] { ((object[])dataEntry.Write.Parameters)[0], ((object[])dataEntry.Write.Parameters)[1], data } };
+                        var parameters = new MethodParameters { MethodName = dataEntry.Write?.MethodName, Parameters = new object[] { dataEntry.Write.Parameters[0], dataEntry.Write.Parameters[1], data } };
                         Log.Info($"{dataEntry.Name} 写入 {value}|{dataEntry.ScaleFactor}|{data}");
                         dataIO?.Write(parameters);
                     }

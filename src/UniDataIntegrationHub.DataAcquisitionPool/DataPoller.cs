@@ -21,7 +21,7 @@ namespace UniDataIntegrationHub.DataAcquisitionPool
         {
             CancellationTokenSource = new CancellationTokenSource();
             TimeSpan = TimeSpan.FromMilliseconds(1);
-            var t = Task.Factory.StartNew(StartPollingTask, TaskCreationOptions.LongRunning);
+            Task.Factory.StartNew(StartPollingTask, TaskCreationOptions.LongRunning);
         }
 
         internal void Start(IEnumerable<DataPoint> dataPoints)
