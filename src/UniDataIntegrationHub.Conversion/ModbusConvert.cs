@@ -76,15 +76,7 @@ namespace UniDataIntegrationHub.Conversion
                 if (obj is  double ValueDouble)
                 {
                     ValueDouble = ValueDouble*dataEntry.ScaleFactor;
-                    try
-                    {
-                        obj = Convert.ToUInt16(ValueDouble);
-                    }
-                    catch (OverflowException)
-                    {
-                        obj = null;
-                        return false;
-                    }
+                    return TryFromValue(out obj, ValueDouble);
                 }
                 return true;
 
